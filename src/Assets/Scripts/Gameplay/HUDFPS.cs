@@ -1,0 +1,36 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.UI;
+using UnityEngine;
+
+public class HUDFPS : MonoBehaviour
+{
+    private float timeA;
+    public int fps;
+    public Text fpsText;
+    int FramesPerSec;
+    float frequency = 1.0f;
+
+    void Start()
+    {
+      
+        StartCoroutine(FPS());
+    }
+
+    private IEnumerator FPS()
+    {
+        for (;;)
+        {
+            // Capture frame-per-second
+            int lastFrameCount = Time.frameCount;
+            float lastTime = Time.realtimeSinceStartup;
+            yield return new WaitForSeconds(frequency);
+            float timeSpan = Time.realtimeSinceStartup - lastTime;
+            int frameCount = Time.frameCount - lastFrameCount;
+
+            // Display it
+            fpsText.text = string.Format("FPS: {0}",(int)(frameCount / timeSpan));
+        }
+    }
+
+}

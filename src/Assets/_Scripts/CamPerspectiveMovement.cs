@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class CamPerspectiveMovement : MonoBehaviour
+{
+    public Transform obj;
+    public Transform cam;
+
+    public float multiplierValX;
+    public float multiplierValY;
+    public float multiplierValZ;
+
+    public bool isStartCameraMovement = true;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if(isStartCameraMovement)
+        {
+            Vector3 camPos = cam.position;
+            float addedZVal = obj.position.y * multiplierValZ;
+            camPos.y = obj.position.y * multiplierValY;
+            camPos.x = obj.position.x * multiplierValX;
+            camPos.z = -10 - (addedZVal * 1.6f);
+            if (camPos.y < 0)
+                camPos.y = 0;
+            if (camPos.x < 0)
+                camPos.x = 0;
+            cam.position = camPos;
+        }   
+    }
+}
