@@ -7,7 +7,7 @@ public class CameraViewLimit : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        _Camera = GameObject.Find("MainCamera");
+        _Camera = GameObject.Find("Main Camera");
     }
 
     // Update is called once per frame

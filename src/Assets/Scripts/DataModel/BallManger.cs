@@ -407,7 +407,7 @@ public class BallManager : MonoBehaviour
 
 
             int _mheight = (int)(transform.position.y);
-            if (_mheight >= PlayerPrefs.GetInt("BestHeight"))
+            if (_mheight >= PlayerPrefs.GetInt("BestHeight") && _mheight >= _textArrayValue[0])
             {
                 if (!_isCommentTextEnabled)
                 {

@@ -72,7 +72,7 @@ public class GameplayHUD : MonoBehaviour
 		if (PlayerPrefs.GetInt("SoundBoolean") == 1)
 		{
 			_soundOnButton.gameObject.SetActive(false);
-			SoundHandler.Instance.OnSoundMute(false);
+			SoundHandler.Instance.OnSoundMute(true);
 			_soundOffButton.gameObject.SetActive(true);
 			Camera.main.GetComponent<AudioSource>().mute = true;
 		}
@@ -224,6 +224,17 @@ public class GameplayHUD : MonoBehaviour
 	public void HideBallsPage()
 	{
 		_BallSelectionScreen.SetActive(false);
+	}
+
+	// When player click a ball on the ball selection screen; only an unlocked ball can be selected
+	public void OnBallButtonClicked(int ballNumber)
+	{
+		if (PlayerPrefs.GetInt("BallUnlock" + ballNumber) == ballNumber)
+		{
+			PlayerPrefs.SetInt("BallSelectedNumber", ballNumber);
+			PlayerPrefs.Save();
+			BallSelectiobBackButtonClicked();
+		}
 	}
 
 	public void SetScore(int score)
@@ -597,6 +608,17 @@ public class GameplayHUD : MonoBehaviour
 		_ballUnlockedPanel.gameObject.SetActive(false);
 		PlayerPrefs.SetInt("NewBallUnlocked", 0);
 		BallManager.Instance.ShowGameOver();
+	}
+
+	// When player click the result screen's continue button: the throw's distance is added to the coins
+	public void OnContinueButtonClicked()
+	{
+		long coinsValue = long.Parse(PlayerPrefs.GetString("TotalCoins")) + PlayerPrefs.GetInt("TempDist");
+		PlayerPrefs.SetString("TotalCoins", coinsValue.ToString());
+		PlayerPrefs.Save();
+		SetCoins();
+		BallManager.Instance.OnShowGameOverPopup(false);
+		BallManager.Instance.ResetBall();
 	}
 
 	public void SettingsPanelButtonClicked()
