@@ -90,6 +90,11 @@ public static class Host
         Console.WriteLine("buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Button>().Select(b => b.name + (b.interactable ? "" : " (locked)"))));
         foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text != ""))
             Console.WriteLine(text.name + ": " + text.text.Replace("\n", " "));
+        Image comment = GameObject.Find("CommentText").GetComponent<Image>();
+        if (comment.sprite != null && Math.Abs(comment.transform.localPosition.x) < Screen.width / 2f)
+            Console.WriteLine("comment: " + comment.sprite.name);
+        foreach (MeshRenderer mesh in UnityEngine.Object.FindObjectsOfType<MeshRenderer>())
+            Console.WriteLine(mesh.name + ": " + (mesh.enabled ? "shown" : "hidden"));
         BallManager ball = BallManager.Instance;
         Console.WriteLine("ball: " + ball.transform.position + " " + ball._BallState);
     }

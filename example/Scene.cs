@@ -50,7 +50,7 @@ public static class Scene
         Box(Make("Ground", null, typeof(BoxCollider2D)), new Vector3(1475f, -7.6f, 0f), new Vector2(3050f, 10f), false);
         Box(Make("Stand", null, typeof(BoxCollider2D)), new Vector3(0f, -1.5f, 0f), new Vector2(1f, 1f), false);
         GameObject instructionTrigger = Box(Make("InstructionTrigger", null, typeof(BoxCollider2D)), new Vector3(-3.5f, 1.5f, 0f), new Vector2(0.5f, 0.5f), true);
-        GameObject borderLine = Box(Make("BorderLine", null, typeof(BoxCollider2D)), new Vector3(-8f, 0f, 0f), new Vector2(1f, 200f), true);
+        GameObject borderLine = Box(Make("BorderLine", null, typeof(BoxCollider2D)), new Vector3(-14f, 0f, 0f), new Vector2(1f, 200f), true);
         GameObject shootBG = Box(Make("ShootBG", null, typeof(BoxCollider2D), typeof(SwipeGesture)), new Vector3(0f, 0f, 0f), new Vector2(20f, 12f), true);
         Box(Make("Crate", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(OnCollision)), new Vector3(-20f, 0f, 0f), new Vector2(1f, 1f), false);
         Make("ViewLimitMesh", null, typeof(MeshRenderer), typeof(CameraViewLimit)).transform.position = new Vector3(2f, 0f, 0f);
@@ -59,12 +59,10 @@ public static class Scene
         environment._Property = Prefab("Property", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(Property));
         environment._Property.tag = "Property";
         environment._Property.transform.position = new Vector3(30f, 0f, 0f);
-        environment._Water = Prefab("Water", typeof(SpriteRenderer), typeof(BoxCollider2D));
+        // A pool drops onto Ground on the polygon that SetProperties gives it; its trigger reaches above that
+        environment._Water = Box(Prefab("Water", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D)), Vector3.zero, new Vector2(6f, 1.5f), true);
         environment._Water.tag = "Water";
-        environment._Water.GetComponent<SpriteRenderer>().sprite = Blank("Water", 600, 100);
-        environment._Water.GetComponent<BoxCollider2D>().size = new Vector2(6f, 40f);
-        environment._Water.GetComponent<BoxCollider2D>().offset = new Vector2(0f, -24f);
-        environment._Water.GetComponent<BoxCollider2D>().isTrigger = true;
+        environment._Water.GetComponent<SpriteRenderer>().sprite = Blank("Water", 600, 50);
         environment._SpecialImages = new[] { Blank("Statue", 400, 2000), Blank("Tower", 500, 1600), Blank("Skyscraper", 500, 1800), Blank("Gate", 400, 1200) };
         environment._Sprites = new Sprite[16];
         for (int i = 0; i < 16; i++)

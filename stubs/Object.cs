@@ -80,7 +80,13 @@ namespace UnityEngine
 
         public void SetActive(bool value) => mActive = value;
 
-        public T GetComponent<T>() => mComponents.OfType<T>().FirstOrDefault();
+        public T GetComponent<T>()
+        {
+            foreach (Component c in mComponents)
+                if (c is T found)
+                    return found;
+            return default;
+        }
         public T[] GetComponents<T>() => mComponents.OfType<T>().ToArray();
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 

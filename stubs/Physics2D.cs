@@ -68,35 +68,42 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            List<Collider2D> colliders = Engine.mObjects.Where(o => o.activeInHierarchy).SelectMany(o => o.mComponents.OfType<Collider2D>()).ToList();
+            // The other colliders' shapes as the frame starts
+            var shapes = Engine.mObjects.Where(o => o.activeInHierarchy).SelectMany(o => o.mComponents.OfType<Collider2D>())
+                .Where(c => c.enabled).Select(c => (collider: c, center: c.Center, half: c.HalfSize)).ToList();
             var contacts = new HashSet<(Collider2D, Collider2D, bool)>();
             foreach (Rigidbody2D body in Engine.mObjects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null && b.bodyType == RigidbodyType2D.Dynamic).ToList())
             {
                 body.velocity = body.velocity + gravity * dt;
                 body.transform.position = body.transform.position + (Vector3)(body.velocity * dt);
                 foreach (Collider2D own in body.gameObject.mComponents.OfType<Collider2D>().ToList())
-                    foreach (Collider2D other in colliders.Where(c => c.gameObject != body.gameObject))
+                {
+                    Vector2 ownCenter = own.Center, ownHalf = own.HalfSize;
+                    foreach (var other in shapes)
                     {
-                        if (!own.enabled || !other.enabled || !own.gameObject.activeInHierarchy || !other.gameObject.activeInHierarchy || body.bodyType != RigidbodyType2D.Dynamic)
+                        if (other.collider.gameObject == body.gameObject || !Overlap(own, ownCenter, ownHalf, other.collider, other.center, other.half, out Vector2 normal, out float depth))
                             continue;
-                        if (!Overlap(own, other, out Vector2 normal, out float depth))
+                        if (!own.enabled || !other.collider.enabled || !own.gameObject.activeInHierarchy || !other.collider.gameObject.activeInHierarchy || body.bodyType != RigidbodyType2D.Dynamic)
                             continue;
-                        bool isTrigger = own.isTrigger || other.isTrigger, isNew = !sContacts.Contains((own, other, isTrigger));
-                        contacts.Add((own, other, isTrigger));
+                        Collider2D hit = other.collider;
+                        bool isTrigger = own.isTrigger || hit.isTrigger, isNew = !sContacts.Contains((own, hit, isTrigger));
+                        contacts.Add((own, hit, isTrigger));
                         if (isTrigger)
                         {
                             if (isNew)
                             {
-                                own.gameObject.SendMessage("OnTriggerEnter2D", other);
-                                other.gameObject.SendMessage("OnTriggerEnter2D", own);
+                                own.gameObject.SendMessage("OnTriggerEnter2D", hit);
+                                hit.gameObject.SendMessage("OnTriggerEnter2D", own);
                             }
                             continue;
                         }
-                        Bounce(body, own, other, normal, depth);
+                        Bounce(body, own, hit, normal, depth);
+                        ownCenter = own.Center;
                         string message = isNew ? "OnCollisionEnter2D" : "OnCollisionStay2D";
-                        own.gameObject.SendMessage(message, new Collision2D { collider = other });
-                        other.gameObject.SendMessage(message, new Collision2D { collider = own });
+                        own.gameObject.SendMessage(message, new Collision2D { collider = hit });
+                        hit.gameObject.SendMessage(message, new Collision2D { collider = own });
                     }
+                }
             }
             sContacts = contacts;
         }
@@ -117,10 +124,9 @@ namespace UnityEngine
         }
 
         // Whether a overlaps b; the normal points from b to a, the depth is how far a must move along it to part.
-        static bool Overlap(Collider2D a, Collider2D b, out Vector2 normal, out float depth)
+        static bool Overlap(Collider2D a, Vector2 ca, Vector2 ha, Collider2D b, Vector2 cb, Vector2 hb, out Vector2 normal, out float depth)
         {
-            Vector2 d = a.Center - b.Center;
-            Vector2 ha = a.HalfSize, hb = b.HalfSize;
+            Vector2 d = ca - cb;
             normal = Vector2.zero;
             depth = 0f;
             if (a is CircleCollider2D && b is CircleCollider2D)
