@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,44 +9,53 @@ using Xunit;
 // Plays the example's scene through the stand-in's frame loop, with the commands the host takes
 static class Play
 {
-    // A new player's first start: cleared prefs, a fresh scene, a fixed seed
-    public static void NewGame(int seed = 1)
+    // A start of the game from cleared prefs but for the saved values given (ints, or strings such as TotalCoins)
+    public static void NewGame(params (string key, object value)[] saved)
     {
         Engine.Reset();
         PlayerPrefs.DeleteAll();
-        Restart(seed);
+        foreach ((string key, object value) in saved)
+        {
+            if (value is int number)
+                PlayerPrefs.SetInt(key, number);
+            else
+                PlayerPrefs.SetString(key, (string)value);
+        }
+        PlayerPrefs.Save();
+        Restart();
     }
 
     // The next start of the game, with the prefs as saved
-    public static void Restart(int seed = 1)
+    public static void Restart()
     {
         Engine.Reset();
-        UnityEngine.Random.InitState(seed);
+        UnityEngine.Random.InitState(7);
         Scene.Load();
         Engine.Step();
     }
 
-    public static void Do(params string[] lines)
-    {
-        foreach (string line in lines)
-            Host.Do(line);
-    }
-
-    // What the commands print: sounds, vibration, refusals
-    public static string Printed(params string[] lines)
+    // Runs the commands and returns what they printed: sounds, vibration, refusals
+    public static string Do(params string[] lines)
     {
         TextWriter console = Console.Out;
         StringWriter printed = new StringWriter();
         Console.SetOut(printed);
-        try { Do(lines); }
-        finally { Console.SetOut(console); }
+        try
+        {
+            foreach (string line in lines)
+                Host.Do(line);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
         return printed.ToString();
     }
+
+    // Toss, kick with the swipe and let the ball land
+    public static string Throw(string swipe = "swipe 300 300") => Do("wait 1", "click Tap", "wait 1.5", swipe, "wait 15");
 
     public static GameObject Find(string name) => GameObject.Find(name);
     public static string Text(string name) => Find(name).GetComponent<Text>().text;
     public static BallManager Ball => BallManager.Instance;
-
-    // Toss, kick and let the ball land; a first throw meets the instruction trigger and is kicked from there
-    public static void Throw(string swipe = "swipe 300 300") => Do("wait 1", "click Tap", "wait 1.5", swipe, "wait 12");
 }
