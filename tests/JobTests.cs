@@ -107,7 +107,11 @@ public class JobTests
     {
         Play.NewGame(("ShowInstruction", 1), ("PowerLevel", 30), ("StrengthLevel", 30));
 
-        string printed = Play.Throw();
+        string printed = Play.Do("wait 1", "click Tap", "wait 1.5", "swipe 300 300");
+        while (!printed.Contains("sound: hit"))
+            printed += Play.Do("wait 0.02");
+        Assert.Equal(0.1f, Play.Ball.physicsMat.bounciness, 3);
+        printed += Play.Do("wait 15");
         int best = PlayerPrefs.GetInt("BestDistance");
         Assert.Contains("vibrate", printed);
         Assert.True(best > 600);
@@ -115,7 +119,6 @@ public class JobTests
         Assert.Equal(best / 500 * 500, PlayerPrefs.GetInt("LevelProgressScore"));
         Assert.Equal("New Best\nDistance\n" + best + " m", Play.Text("DistanceText"));
         Assert.Equal(0f, Play.Find("DestinationPanel").transform.position.y, 1);
-        Assert.True(Play.Ball.physicsMat.bounciness < 0.2f);
 
         Play.NewGame(("ShowInstruction", 1), ("PowerLevel", 30), ("StrengthLevel", 30), ("VibrateBoolean", 1));
         Assert.DoesNotContain("vibrate", Play.Throw());
