@@ -238,7 +238,6 @@ namespace UnityEngine
         public Vector3 eulerAngles;
 
         public Transform parent => mParent;
-        public int childCount => mChildren.Count;
         public Transform GetChild(int index) => mChildren[index];
 
         // Plain hierarchy: a child's position is its parent's plus its local position.

@@ -17,16 +17,14 @@ namespace UnityEngine
     public class PhysicsMaterial2D : Object
     {
         public float bounciness;
-        public float friction = 0.4f;
     }
 
     public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
         public PhysicsMaterial2D sharedMaterial;
-        public Vector2 offset;
 
-        internal Vector2 Center => (Vector2)transform.position + offset;
+        internal Vector2 Center => transform.position;
         internal abstract Vector2 HalfSize { get; }
     }
 
@@ -109,7 +107,7 @@ namespace UnityEngine
         }
 
         // Pushes the body out along the normal, reflects the velocity into the other collider times the bounciness,
-        // and slows the sliding part by the friction.
+        // and slows the sliding part by a plain friction.
         static void Bounce(Rigidbody2D body, Collider2D own, Collider2D other, Vector2 normal, float depth)
         {
             body.transform.position = body.transform.position + (Vector3)(normal * depth);
@@ -117,7 +115,7 @@ namespace UnityEngine
             if (into >= 0f)
                 return;
             float bounciness = Mathf.Clamp01(System.Math.Max(own.sharedMaterial?.bounciness ?? 0f, other.sharedMaterial?.bounciness ?? 0f));
-            float friction = own.sharedMaterial?.friction ?? 0.4f;
+            const float friction = 0.4f;
             Vector2 slide = body.velocity - normal * into;
             float slideSpeed = System.Math.Max(0f, slide.magnitude + friction * (1f + bounciness) * into);
             body.velocity = slide.normalized * slideSpeed - normal * (into * bounciness);
