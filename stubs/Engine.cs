@@ -49,7 +49,7 @@ namespace UnityEngine
             Time.realtimeSinceStartup += Time.deltaTime;
             Time.frameCount++;
 
-            List<MonoBehaviour> behaviours = Live().ToList();
+            List<MonoBehaviour> behaviours = mObjects.SelectMany(o => o.mComponents.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour b in behaviours.Where(b => b.gameObject.activeInHierarchy))
                 b.DoAwake();
             foreach (MonoBehaviour b in behaviours.Where(b => !b.mStarted && Runs(b)))
@@ -70,7 +70,6 @@ namespace UnityEngine
             Physics2D.Step(Time.deltaTime);
         }
 
-        static IEnumerable<MonoBehaviour> Live() => mObjects.ToList().SelectMany(o => o.mComponents.OfType<MonoBehaviour>());
         static bool Runs(MonoBehaviour b) => b.enabled && b.gameObject.activeInHierarchy && b.IsAlive;
 
         internal static void Schedule(float delay, Action act, MonoBehaviour owner = null, bool isCoroutine = false) =>

@@ -66,11 +66,12 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
+            List<GameObject> active = Engine.mObjects.Where(o => o.activeInHierarchy).ToList();
             // The other colliders' shapes as the frame starts
-            var shapes = Engine.mObjects.Where(o => o.activeInHierarchy).SelectMany(o => o.mComponents.OfType<Collider2D>())
+            var shapes = active.SelectMany(o => o.mComponents.OfType<Collider2D>())
                 .Where(c => c.enabled).Select(c => (collider: c, center: c.Center, half: c.HalfSize)).ToList();
             var contacts = new HashSet<(Collider2D, Collider2D, bool)>();
-            foreach (Rigidbody2D body in Engine.mObjects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null && b.bodyType == RigidbodyType2D.Dynamic).ToList())
+            foreach (Rigidbody2D body in active.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null && b.bodyType == RigidbodyType2D.Dynamic).ToList())
             {
                 body.velocity = body.velocity + gravity * dt;
                 body.transform.position = body.transform.position + (Vector3)(body.velocity * dt);

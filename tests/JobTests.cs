@@ -69,7 +69,7 @@ public class JobTests
         foreach (int level in new[] { 0, 20 })
         {
             Play.NewGame(("ShowInstruction", 1), ("PowerLevel", level), ("StrengthLevel", level));
-            Play.Do("wait 1", "click Tap", "wait 1.5", "swipe 300 300");
+            Play.Kick();
             speeds[level / 20] = Play.Ball._rigidBody.velocity.magnitude;
         }
         Assert.True(speeds[1] > speeds[0] + 10f);
@@ -90,7 +90,8 @@ public class JobTests
     {
         Play.NewGame(("ShowInstruction", 1), ("StrengthLevel", 80));
 
-        Play.Do("wait 1", "click Tap", "wait 1.5", "swipe 100 300", "wait 3");
+        Play.Kick("swipe 100 300");
+        Play.Do("wait 3");
         int distance = (int)(Play.Ball.transform.position.x * 5);
         Assert.Equal(distance + " m", Play.Text("Score"));
         Assert.Equal(distance * 0.002f, Play.Find("ProgressFill").GetComponent<UnityEngine.UI.Image>().fillAmount, 2);
@@ -107,7 +108,7 @@ public class JobTests
     {
         Play.NewGame(("ShowInstruction", 1), ("PowerLevel", 30), ("StrengthLevel", 30));
 
-        string printed = Play.Do("wait 1", "click Tap", "wait 1.5", "swipe 300 300");
+        string printed = Play.Kick();
         while (!printed.Contains("sound: hit"))
             printed += Play.Do("wait 0.02");
         Assert.Equal(0.1f, Play.Ball.physicsMat.bounciness, 3);

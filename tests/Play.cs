@@ -52,8 +52,11 @@ static class Play
         return printed.ToString();
     }
 
-    // Toss, kick with the swipe and let the ball land
-    public static string Throw(string swipe = "swipe 300 300") => Do("wait 1", "click Tap", "wait 1.5", swipe, "wait 15");
+    // Toss and kick with the swipe
+    public static string Kick(string swipe = "swipe 300 300") => Do("wait 1", "click Tap", "wait 1.5", swipe);
+
+    // Toss, kick and let the ball land
+    public static string Throw(string swipe = "swipe 300 300") => Kick(swipe) + Do("wait 15");
 
     public static GameObject Find(string name) => GameObject.Find(name);
     public static string Text(string name) => Find(name).GetComponent<Text>().text;
