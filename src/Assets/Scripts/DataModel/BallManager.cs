@@ -28,9 +28,9 @@ public class BallManager : MonoBehaviour
     public GameObject _GroundHitParticle;
     public GameObject _waterParticle;
     public GameObject _propertyParticle;
-    float scoreMultify = 5f;
+    float scoreMultiplier = 5f;
 
-    int[] _textArrayValue = { 80, 160, 240, 320 };
+    int[] _heightMarks = { 80, 160, 240, 320 };
 
     bool IsPropertyTouched;
     bool gameOver;
@@ -125,12 +125,12 @@ public class BallManager : MonoBehaviour
             Destroy(mTrail);
 
 
-        if (((float)(PlayerPrefs.GetInt("BestDistance") / scoreMultify)) > 70)
+        if (((float)(PlayerPrefs.GetInt("BestDistance") / scoreMultiplier)) > 70)
         {
             _BestScorePanel.SetActive(true);
-            _BestScorePanel.gameObject.transform.position = new Vector3((float)(PlayerPrefs.GetInt("BestDistance") / scoreMultify), 0, 0);
+            _BestScorePanel.gameObject.transform.position = new Vector3((float)(PlayerPrefs.GetInt("BestDistance") / scoreMultiplier), 0, 0);
             _BestScorePanel.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "Best\nDistance\n" + (PlayerPrefs.GetInt("BestDistance")) + " m";
-            _MaxDistanceObj.transform.position = new Vector3((float)(PlayerPrefs.GetInt("BestDistance") / scoreMultify), 0, 0);
+            _MaxDistanceObj.transform.position = new Vector3((float)(PlayerPrefs.GetInt("BestDistance") / scoreMultiplier), 0, 0);
         }
         else
         {
@@ -156,19 +156,19 @@ public class BallManager : MonoBehaviour
             _ColliderObject.gameObject.SetActive(true);
         }
 
-        int _currentValue = PlayerPrefs.GetInt("BestDistance");
-        int _allvalue = PlayerPrefs.GetInt("LevelProgressScore");
+        int _bestDistance = PlayerPrefs.GetInt("BestDistance");
+        int _levelProgressScore = PlayerPrefs.GetInt("LevelProgressScore");
 
         if ((float)PlayerPrefs.GetInt("BestDistance") > 0f)
         {
             Vector3 position = _scoreProgressBG.transform.GetChild(3).GetComponent<RectTransform>().anchoredPosition;
-            if (((float)(_currentValue-_allvalue)*0.792f > 409f) && (_currentValue <= (_allvalue + 500)))
+            if (((float)(_bestDistance-_levelProgressScore)*0.792f > 409f) && (_bestDistance <= (_levelProgressScore + 500)))
             {
                 position.x = 215;
             }
-            else if (_currentValue - _allvalue > 0)
+            else if (_bestDistance - _levelProgressScore > 0)
             {
-                position.x = ((float)(_currentValue - _allvalue) * 0.792f-194f);
+                position.x = ((float)(_bestDistance - _levelProgressScore) * 0.792f-194f);
             }
 
             _scoreProgressBG.transform.GetChild(3).GetComponent<RectTransform>().anchoredPosition = position;
@@ -249,7 +249,7 @@ public class BallManager : MonoBehaviour
         }
         if (collision.transform.tag == "Property1")
         {
-            SoundHandler.Instance.PlayProperthHitSound();
+            SoundHandler.Instance.PlayPropertyHitSound();
         }
 
         if (collision.transform.tag == "Water")
@@ -321,7 +321,7 @@ public class BallManager : MonoBehaviour
             return;
         else if (collision.transform.name == "Ground" || collision.transform.tag == "Property")
         {
-            SoundHandler.Instance.PlayProperthHitSound();
+            SoundHandler.Instance.PlayPropertyHitSound();
             if (_BallState == BallState.eFLICKABLE)
             {
                 _BallState = BallState.eNONE;
@@ -330,13 +330,13 @@ public class BallManager : MonoBehaviour
             }
             else if (_BallState == BallState.eFLYING)
             {
-                float _fbounceness = physicsMat.bounciness;
-                _fbounceness /= 2f;
-                if (_fbounceness <= 0)
+                float _bounciness = physicsMat.bounciness;
+                _bounciness /= 2f;
+                if (_bounciness <= 0)
                 {
-                    _fbounceness = 0;
+                    _bounciness = 0;
                 }
-                physicsMat.bounciness = _fbounceness;
+                physicsMat.bounciness = _bounciness;
                 GetComponent<CircleCollider2D>().sharedMaterial = null;
                 GetComponent<CircleCollider2D>().sharedMaterial = physicsMat;
             }
@@ -355,30 +355,30 @@ public class BallManager : MonoBehaviour
         if (_BallState == BallState.eFLYING)
         {
             {
-                int _value = (int)(transform.position.x * scoreMultify);
-                float value = (transform.position.x * scoreMultify);
-                int _alllvlevalue = PlayerPrefs.GetInt("LevelProgressScore");
+                int _value = (int)(transform.position.x * scoreMultiplier);
+                float value = (transform.position.x * scoreMultiplier);
+                int _levelProgressScore = PlayerPrefs.GetInt("LevelProgressScore");
                 if (_value > 0)
                 {
-                    if ((_value - _alllvlevalue) > 0)
+                    if ((_value - _levelProgressScore) > 0)
                     {
                         float fillAmt = 0;
-                        if ((_value - _alllvlevalue)*0.002f > 1 && (_value) <= (_alllvlevalue + 500))
+                        if ((_value - _levelProgressScore)*0.002f > 1 && (_value) <= (_levelProgressScore + 500))
                         {
                             fillAmt = 1;
                         }
-                        else if (_value - _alllvlevalue > 0)
+                        else if (_value - _levelProgressScore > 0)
                         {
-                            fillAmt = (value - _alllvlevalue) * 0.002f;
+                            fillAmt = (value - _levelProgressScore) * 0.002f;
                         }
                         _scoreProgressBG.transform.GetChild(0).GetComponent<Image>().fillAmount = fillAmt;
                     }
                 }
             }
 
-            if (((int)transform.position.x * scoreMultify) > 0f)
+            if (((int)transform.position.x * scoreMultiplier) > 0f)
             {
-                GameplayManager.Instance._GameplayHUD.SetScore(((int)(transform.position.x * scoreMultify)));
+                GameplayManager.Instance._GameplayHUD.SetScore(((int)(transform.position.x * scoreMultiplier)));
             }
             float distance = (transform.position - Camera.main.transform.position).magnitude;
 
@@ -407,41 +407,41 @@ public class BallManager : MonoBehaviour
 
 
             int _mheight = (int)(transform.position.y);
-            if (_mheight >= PlayerPrefs.GetInt("BestHeight") && _mheight >= _textArrayValue[0])
+            if (_mheight >= PlayerPrefs.GetInt("BestHeight") && _mheight >= _heightMarks[0])
             {
                 if (!_isCommentTextEnabled)
                 {
                     _isCommentTextEnabled = true;
-                    if (PlayerPrefs.GetInt("BestHeight") < _textArrayValue[1] && _mheight >= _textArrayValue[0])
+                    if (PlayerPrefs.GetInt("BestHeight") < _heightMarks[1] && _mheight >= _heightMarks[0])
                     {
                         _CommentText.GetComponent<CommentText>().SetComment(0);
                     }
-                    else if (PlayerPrefs.GetInt("BestHeight") < _textArrayValue[2] && _mheight >= _textArrayValue[1])
+                    else if (PlayerPrefs.GetInt("BestHeight") < _heightMarks[2] && _mheight >= _heightMarks[1])
                     {
                         _CommentText.GetComponent<CommentText>().SetComment(1);
                     }
-                    else if (PlayerPrefs.GetInt("BestHeight") < _textArrayValue[3] && _mheight >= _textArrayValue[2])
+                    else if (PlayerPrefs.GetInt("BestHeight") < _heightMarks[3] && _mheight >= _heightMarks[2])
                     {
                         _CommentText.GetComponent<CommentText>().SetComment(2);
                     }
-                    else if (_mheight >= _textArrayValue[3])
+                    else if (_mheight >= _heightMarks[3])
                     {
                         _CommentText.GetComponent<CommentText>().SetComment(3);
                     }
                 }
 
             }
-            if (PlayerPrefs.GetInt("BestHeight") < _mheight && _textArrayValue[3] <= _mheight)
+            if (PlayerPrefs.GetInt("BestHeight") < _mheight && _heightMarks[3] <= _mheight)
             {
-                PlayerPrefs.SetInt("BestHeight", _textArrayValue[3]);
+                PlayerPrefs.SetInt("BestHeight", _heightMarks[3]);
             }
-            else if (PlayerPrefs.GetInt("BestHeight") < _mheight && _textArrayValue[2] <= _mheight)
+            else if (PlayerPrefs.GetInt("BestHeight") < _mheight && _heightMarks[2] <= _mheight)
             {
-                PlayerPrefs.SetInt("BestHeight", _textArrayValue[2]);
+                PlayerPrefs.SetInt("BestHeight", _heightMarks[2]);
             }
-            else if (PlayerPrefs.GetInt("BestHeight") < _mheight && _textArrayValue[1] <= _mheight)
+            else if (PlayerPrefs.GetInt("BestHeight") < _mheight && _heightMarks[1] <= _mheight)
             {
-                PlayerPrefs.SetInt("BestHeight", _textArrayValue[1]);
+                PlayerPrefs.SetInt("BestHeight", _heightMarks[1]);
             }
 
         }
@@ -476,19 +476,19 @@ public class BallManager : MonoBehaviour
     }
     void OnBallStopped()
     {
-        int ball_x = (int)(transform.position.x * scoreMultify);
-        if (ball_x > 0)
+        int ballDistance = (int)(transform.position.x * scoreMultiplier);
+        if (ballDistance > 0)
         {
             _DestinationPanel.SetActive(true);
             _DestinationPanel.transform.position = new Vector3(transform.position.x, _DestinationPanel.transform.position.y, _DestinationPanel.transform.position.z);
             iTween.MoveTo(_DestinationPanel.gameObject, iTween.Hash("position", new Vector3(transform.position.x, 0, _DestinationPanel.transform.position.z), "islocal", true, "time", 1f, "easetype", iTween.EaseType.easeInOutElastic));
             Invoke("PlayScoreSound", 0.5f);
-            if (PlayerPrefs.GetInt("BestDistance") < ball_x)
+            if (PlayerPrefs.GetInt("BestDistance") < ballDistance)
             {
-                PlayerPrefs.SetInt("BestDistance", ball_x);
-                _DestinationPanel.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "New Best\nDistance\n" + ball_x + " m";
+                PlayerPrefs.SetInt("BestDistance", ballDistance);
+                _DestinationPanel.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "New Best\nDistance\n" + ballDistance + " m";
                 int _OldValue = PlayerPrefs.GetInt("NewBallUnlockedIndex");
-                int _index = (ball_x / 600);
+                int _index = (ballDistance / 600);
                 if (_index > 16)//Checking for Trail and Unlock purpose
                 {
                     _index = 16;
@@ -518,18 +518,18 @@ public class BallManager : MonoBehaviour
             }
             else
             {
-                _DestinationPanel.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "Distance\n" + ball_x + " m";
+                _DestinationPanel.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "Distance\n" + ballDistance + " m";
             }
-            PlayerPrefs.SetInt("TempDist", ball_x);
-            if (ball_x > PlayerPrefs.GetInt("LevelProgressScore") + 500)
+            PlayerPrefs.SetInt("TempDist", ballDistance);
+            if (ballDistance > PlayerPrefs.GetInt("LevelProgressScore") + 500)
             {
-                int _level = ball_x / 500;
+                int _level = ballDistance / 500;
                 PlayerPrefs.SetInt("LevelProgressScore", _level * 500);
             }
         }
         else
         {
-            ball_x = 0;
+            ballDistance = 0;
             PlayerPrefs.SetInt("TempDist", 0);
         }
 

@@ -373,7 +373,7 @@ public class GameplayHUD : MonoBehaviour
 			SetPowerText();
 			SetCoins();
 			_powerWatchVideoSkipped = false;
-			OnDecreasementValue();
+			OnDecreaseWatchVideoCount();
 			OncheckWatchVideoButtonEnable();
 			OnResetWatchVideoButton();
 			OnCheckButtonsEnableOrDisable();
@@ -393,7 +393,7 @@ public class GameplayHUD : MonoBehaviour
 			SetStrengthText();
 			SetCoins();
 			_strengthWatchVideoSkipped = false;
-			OnDecreasementValue();
+			OnDecreaseWatchVideoCount();
 			OncheckWatchVideoButtonEnable();
 			OnResetWatchVideoButton();
 			OnCheckButtonsEnableOrDisable();
@@ -413,7 +413,7 @@ public class GameplayHUD : MonoBehaviour
 			SetBounceText();
 			SetCoins();
 			_bounceWatchVideoSkipped = false;
-			OnDecreasementValue();
+			OnDecreaseWatchVideoCount();
 			OncheckWatchVideoButtonEnable();
 			OnResetWatchVideoButton();
 			OnCheckButtonsEnableOrDisable();
@@ -461,7 +461,7 @@ public class GameplayHUD : MonoBehaviour
 
 	}
 
-	private void OnDecreasementValue()
+	private void OnDecreaseWatchVideoCount()
 	{
 		if (_powerWatchVideoCount > 0)
 		{
@@ -551,7 +551,7 @@ public class GameplayHUD : MonoBehaviour
 
 	public void OnCheckLevelUpgradeWatchVideoButton()
 	{
-		OnDecreasementValue();
+		OnDecreaseWatchVideoCount();
 		OncheckWatchVideoButtonEnable();
 		OnResetWatchVideoButton();
 		OnCheckButtonsEnableOrDisable();

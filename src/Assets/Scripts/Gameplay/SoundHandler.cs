@@ -30,7 +30,7 @@ public class SoundHandler : MonoBehaviour
         _AudioSource.PlayOneShot(_ThrowSound);
     }
 
-    public void PlayProperthHitSound()
+    public void PlayPropertyHitSound()
     {
         _AudioSource.PlayOneShot(_PropertyHitSound);
     }
