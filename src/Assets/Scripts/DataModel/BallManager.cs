@@ -125,12 +125,12 @@ public class BallManager : MonoBehaviour
             Destroy(mTrail);
 
 
-        if (((float)(PlayerPrefs.GetInt("BestDistance") / scoreMultiplier)) > 70)
+        if (PlayerPrefs.GetInt("BestDistance") / scoreMultiplier > 70)
         {
             _BestScorePanel.SetActive(true);
-            _BestScorePanel.gameObject.transform.position = new Vector3((float)(PlayerPrefs.GetInt("BestDistance") / scoreMultiplier), 0, 0);
+            _BestScorePanel.gameObject.transform.position = new Vector3(PlayerPrefs.GetInt("BestDistance") / scoreMultiplier, 0, 0);
             _BestScorePanel.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "Best\nDistance\n" + (PlayerPrefs.GetInt("BestDistance")) + " m";
-            _MaxDistanceObj.transform.position = new Vector3((float)(PlayerPrefs.GetInt("BestDistance") / scoreMultiplier), 0, 0);
+            _MaxDistanceObj.transform.position = new Vector3(PlayerPrefs.GetInt("BestDistance") / scoreMultiplier, 0, 0);
         }
         else
         {
@@ -159,16 +159,16 @@ public class BallManager : MonoBehaviour
         int _bestDistance = PlayerPrefs.GetInt("BestDistance");
         int _levelProgressScore = PlayerPrefs.GetInt("LevelProgressScore");
 
-        if ((float)PlayerPrefs.GetInt("BestDistance") > 0f)
+        if (PlayerPrefs.GetInt("BestDistance") > 0)
         {
             Vector3 position = _scoreProgressBG.transform.GetChild(3).GetComponent<RectTransform>().anchoredPosition;
-            if (((float)(_bestDistance-_levelProgressScore)*0.792f > 409f) && (_bestDistance <= (_levelProgressScore + 500)))
+            if (((_bestDistance - _levelProgressScore) * 0.792f > 409f) && (_bestDistance <= (_levelProgressScore + 500)))
             {
                 position.x = 215;
             }
             else if (_bestDistance - _levelProgressScore > 0)
             {
-                position.x = ((float)(_bestDistance - _levelProgressScore) * 0.792f-194f);
+                position.x = (_bestDistance - _levelProgressScore) * 0.792f - 194f;
             }
 
             _scoreProgressBG.transform.GetChild(3).GetComponent<RectTransform>().anchoredPosition = position;
@@ -187,7 +187,7 @@ public class BallManager : MonoBehaviour
 
         GameplayManager.Instance._GameplayHUD.SetScore(0);
         GameplayManager.Instance._GameplayHUD.OnCheckLevelUpgradeWatchVideoButton();
-        gameObject.transform.GetChild(0).localScale = new Vector3(0, 0, 0);
+        gameObject.transform.GetChild(0).localScale = Vector3.zero;
 
     }
 
@@ -354,31 +354,29 @@ public class BallManager : MonoBehaviour
 
         if (_BallState == BallState.eFLYING)
         {
+            int _value = (int)(transform.position.x * scoreMultiplier);
+            float value = (transform.position.x * scoreMultiplier);
+            int _levelProgressScore = PlayerPrefs.GetInt("LevelProgressScore");
+            if (_value > 0)
             {
-                int _value = (int)(transform.position.x * scoreMultiplier);
-                float value = (transform.position.x * scoreMultiplier);
-                int _levelProgressScore = PlayerPrefs.GetInt("LevelProgressScore");
-                if (_value > 0)
+                if ((_value - _levelProgressScore) > 0)
                 {
-                    if ((_value - _levelProgressScore) > 0)
+                    float fillAmt = 0;
+                    if ((_value - _levelProgressScore)*0.002f > 1 && (_value) <= (_levelProgressScore + 500))
                     {
-                        float fillAmt = 0;
-                        if ((_value - _levelProgressScore)*0.002f > 1 && (_value) <= (_levelProgressScore + 500))
-                        {
-                            fillAmt = 1;
-                        }
-                        else if (_value - _levelProgressScore > 0)
-                        {
-                            fillAmt = (value - _levelProgressScore) * 0.002f;
-                        }
-                        _scoreProgressBG.transform.GetChild(0).GetComponent<Image>().fillAmount = fillAmt;
+                        fillAmt = 1;
                     }
+                    else if (_value - _levelProgressScore > 0)
+                    {
+                        fillAmt = (value - _levelProgressScore) * 0.002f;
+                    }
+                    _scoreProgressBG.transform.GetChild(0).GetComponent<Image>().fillAmount = fillAmt;
                 }
             }
 
             if (((int)transform.position.x * scoreMultiplier) > 0f)
             {
-                GameplayManager.Instance._GameplayHUD.SetScore(((int)(transform.position.x * scoreMultiplier)));
+                GameplayManager.Instance._GameplayHUD.SetScore((int)(transform.position.x * scoreMultiplier));
             }
             float distance = (transform.position - Camera.main.transform.position).magnitude;
 
@@ -558,7 +556,7 @@ public class BallManager : MonoBehaviour
         if (value == true)
         {
             GameplayManager.Instance._GameplayHUD._ResultScreen.transform.GetChild(0).gameObject.GetComponent<RectTransform>().localPosition = new Vector3(0, 1536f, 0);
-            iTween.ValueTo(GameplayManager.Instance._GameplayHUD._ResultScreen.transform.GetChild(0).gameObject, iTween.Hash("from", GameplayManager.Instance._GameplayHUD._ResultScreen.transform.GetChild(0).gameObject.GetComponent<RectTransform>().localPosition, "to", new Vector3(0, 0, 0), "time", 0.3f, "onupdatetarget", gameObject, "onupdate", "MoveGameOverElement"));
+            iTween.ValueTo(GameplayManager.Instance._GameplayHUD._ResultScreen.transform.GetChild(0).gameObject, iTween.Hash("from", GameplayManager.Instance._GameplayHUD._ResultScreen.transform.GetChild(0).gameObject.GetComponent<RectTransform>().localPosition, "to", Vector3.zero, "time", 0.3f, "onupdatetarget", gameObject, "onupdate", "MoveGameOverElement"));
         }
         else
         {

@@ -196,8 +196,8 @@ public class GameplayHUD : MonoBehaviour
 		_BallSelectionScreen.transform.GetChild(0).gameObject.GetComponent<RectTransform>().localPosition = new Vector3(0, -1536, 0);
 		iTween.ValueTo(_BallSelectionScreen.transform.GetChild(0).gameObject, iTween.Hash(
 										   "from", _BallSelectionScreen.transform.GetChild(0).gameObject.GetComponent<RectTransform>().localPosition,
-										   "to", new Vector3(0, 0, 0),
-										   "time", 0.3f,
+										   "to", Vector3.zero,
+										   "time", _animationTime,
 										   "onupdatetarget", gameObject,
 										   "onupdate", "MoveCallBackElement"
 										  ));
@@ -317,14 +317,12 @@ public class GameplayHUD : MonoBehaviour
 
 	public void SetCoins()
 	{
-		string coins = PlayerPrefs.GetString("TotalCoins");
-		_totalCoinsText.text = "$" + coins;
+		_totalCoinsText.text = "$" + PlayerPrefs.GetString("TotalCoins");
 	}
 
 	public void OnCheckButtonsEnableOrDisable()
 	{
-		string coins = PlayerPrefs.GetString("TotalCoins");
-		long coinsValue = long.Parse(coins);
+		long coinsValue = long.Parse(PlayerPrefs.GetString("TotalCoins"));
 		if ((coinsValue >= long.Parse(PlayerPrefs.GetString("PowerValue")) && GetLevelNumber("PowerLevel") < powerMaxLevel) || _powerWatchVideoEnabled)
 		{
 			_powerButtonObject.interactable = true;
@@ -573,19 +571,17 @@ public class GameplayHUD : MonoBehaviour
 
 	private void UpgradeLevel(string keyValue, string keyLevel, bool isWatchVideo)
 	{
-		string coins = PlayerPrefs.GetString("TotalCoins");
-		long coinsValue = long.Parse(coins);
+		long coinsValue = long.Parse(PlayerPrefs.GetString("TotalCoins"));
 		// When watch the video don't need to reduce the amount of coins
 		if (!isWatchVideo)
 		{
-			coinsValue = coinsValue - (long.Parse(PlayerPrefs.GetString(keyValue)));
+			coinsValue = coinsValue - long.Parse(PlayerPrefs.GetString(keyValue));
 		}
 		// Setting new amount of coins to PlayerPrefs
 		PlayerPrefs.SetString("TotalCoins", coinsValue.ToString());
 		// Increasing level number
 		PlayerPrefs.SetInt(keyLevel, PlayerPrefs.GetInt(keyLevel) + 1);
-		string value = PlayerPrefs.GetString(keyValue);
-		long levelValue = long.Parse(value);
+		long levelValue = long.Parse(PlayerPrefs.GetString(keyValue));
 		PlayerPrefs.SetString(keyValue, (levelValue + ((levelValue * GetPercentageValue(keyLevel)) / 100)).ToString());
 		PlayerPrefs.Save();
 	}
@@ -600,7 +596,7 @@ public class GameplayHUD : MonoBehaviour
 	{
 		_ballUnlockedPanel.gameObject.SetActive(false);
 		PlayerPrefs.SetInt("NewBallUnlocked", 0);
-		PlayerPrefs.SetInt("BallSelectedNumber", (PlayerPrefs.GetInt("NewBallUnlockedIndex")));
+		PlayerPrefs.SetInt("BallSelectedNumber", PlayerPrefs.GetInt("NewBallUnlockedIndex"));
 		BallManager.Instance.ShowGameOver();
 	}
 	public void OnCancelButtonClicked()
