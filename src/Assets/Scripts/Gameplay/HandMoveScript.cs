@@ -10,10 +10,10 @@ public class HandMoveScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        StartCoroutine(MoveTPosition());
+        StartCoroutine(MoveToPosition());
     }
 
-    IEnumerator MoveTPosition()
+    IEnumerator MoveToPosition()
     {
         float elapsedTime = 0f;
         while (elapsedTime < speed)
@@ -24,7 +24,7 @@ public class HandMoveScript : MonoBehaviour
             yield return null;
         }
         transform.position = pointA.transform.position;
-        StartCoroutine(MoveTPosition());
+        StartCoroutine(MoveToPosition());
     }
 
 
