@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One short test a job of ../shared/JOBS.md, played through the example's scene
+// One short test for each of the game's jobs, played through the example's scene
 public class JobTests
 {
     [Fact]
